@@ -3,6 +3,9 @@ using System.Collections.Generic;
 
 public class UIPlayGame : MonoBehaviour
 {
+	public enum iap{
+		removeAD = 1,small,middle,big
+	}
 	public GameObject btn_light;
 	int startUpCount;
 	public GameObject[] _UIPanel;

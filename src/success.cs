@@ -8,7 +8,7 @@ public class success : MonoBehaviour {
 		
 		int _id = int.Parse (id);
 		switch(_id){
-		case (int)UI_playSence.iap.removeAD:
+		case (int)UIPlayGame.iap.removeAD:
 			Umeng.GA.Pay (0.99,Umeng.GA.PaySource.GooglePlay,1);
 			PlayerPrefs.SetInt("removeADS",1);
 			if(Application.loadedLevelName == "playGame"){
@@ -20,19 +20,19 @@ public class success : MonoBehaviour {
 			}
 			
 			break;
-		case (int)UI_playSence.iap.small:
+		case (int)UIPlayGame.iap.small:
 			Umeng.GA.Pay (0.99,Umeng.GA.PaySource.GooglePlay,1);
 			PlayerPrefs.SetInt("tips",PlayerPrefs.GetInt("tips") + 2);
 			UIplaygameData._getInstance.refreshLabel();
 			UIPlayGame._getInstance.isClickTips = false;
 			break;
-		case (int)UI_playSence.iap.middle:
+		case (int)UIPlayGame.iap.middle:
 			Umeng.GA.Pay (1.99,Umeng.GA.PaySource.GooglePlay,1);
 			PlayerPrefs.SetInt("tips",PlayerPrefs.GetInt("tips") + 5);
 			UIplaygameData._getInstance.refreshLabel();
 			UIPlayGame._getInstance.isClickTips = false;
 			break;
-		case (int)UI_playSence.iap.big:
+		case (int)UIPlayGame.iap.big:
 			Umeng.GA.Pay (2.99,Umeng.GA.PaySource.GooglePlay,1);
 			PlayerPrefs.SetInt("tips",PlayerPrefs.GetInt("tips") + 9);
 			UIplaygameData._getInstance.refreshLabel();
