@@ -122,9 +122,7 @@ public class GameHost
             bool scenery = go.GetComponent<UVanimation>() != null || go.GetComponent<UVrotation>() != null || go.GetComponent<moveSprite>() != null;
             if (text != null) lines[(scenery ? "~" : "") + Path(go) + "#" + go.GetHashCode()] = Name(go) + ": " + text;
         }
-        UIPlayGame game = UIPlayGame._getInstance;
-        if (Driver.SceneName == "playGame" && game != null && game.levelGameObject != null)
-            foreach (var row in Board(game.levelGameObject)) lines["board " + row.Key] = row.Value;
+        foreach (var row in Board()) lines["board " + row.Key] = row.Value;
         return lines;
     }
 
@@ -145,7 +143,9 @@ public class GameHost
         List<string> parts = new List<string>();
         playerTranslate cube = go.GetComponent<playerTranslate>();
         if (cube != null)
-            return "cube at " + go.transform.position + " heading " + cube._forward + (go.GetComponentInChildren<Animator>() is Animator a ? " " + (Driver.AnimatorClip(a) ?? "still") : "");
+            return "cube at " + go.transform.position + " facing " + go.transform.localEulerAngles.y + " heading " + cube._forward + (go.GetComponentInChildren<Animator>() is Animator a ? " " + (Driver.AnimatorClip(a) ?? "still") : "");
+        if (go.name == "VirtualDirectionKey")
+            return "picker at " + go.transform.position;
         if (go.name.EndsWith("(Clone)") && go.GetComponent<VirtualDirection>() != null)
             return "prop at " + go.transform.position + " tag " + go.tag;
         foreach (Component c in Driver.Components(go))
@@ -170,18 +170,19 @@ public class GameHost
     }
 
     /// <summary>The board seen from above: . plain, n no-click, 1 one-step, O hole, E exit, R red
-    /// trigger (r pressed), P a prop, @ a cube.</summary>
-    static Dictionary<string, string> Board(GameObject level)
+    /// trigger (r pressed), T transparent wood (# once solid), P a prop, @ a cube.</summary>
+    static Dictionary<string, string> Board()
     {
         Dictionary<(int, int), char> cells = new Dictionary<(int, int), char>();
         foreach (GameObject go in Driver.Objects.Where(o => o.activeInHierarchy && o.GetComponent<BoxCollider>() != null))
         {
+            if (Path(go).StartsWith("UI Root") || go.transform.parent?.name == "VirtualDirectionKey") continue;
             Vector3 p = go.transform.position;
             (int, int) at = ((int)Math.Round(p.x), (int)Math.Round(p.z));
-            bool inLevel = go.transform.parent != null && (go.transform.parent.gameObject == level || go.transform.parent.parent?.gameObject == level);
+            char seen = cells.TryGetValue(at, out char c) ? c : ' ';
             if (go.GetComponent<playerTranslate>() != null) cells[at] = '@';
-            else if (go.GetComponent<VirtualDirection>() != null && (inLevel || go.name.EndsWith("(Clone)"))) { if (!cells.ContainsKey(at) || cells[at] != '@') cells[at] = 'P'; }
-            else if (inLevel && !cells.ContainsKey(at)) cells[at] = Cell(go);
+            else if (go.GetComponent<VirtualDirection>() != null) { if (seen != '@') cells[at] = 'P'; }
+            else if (seen == ' ') cells[at] = Cell(go);
         }
         Dictionary<string, string> rows = new Dictionary<string, string>();
         if (cells.Count == 0) return rows;
@@ -198,6 +199,8 @@ public class GameHost
     {
         switch (tile.tag)
         {
+            case "fallWood" when tile.GetComponent<tomingControl>() != null: return 'T';
+            case "Untagged" when tile.GetComponent<tomingControl>() != null: return '#';
             case "noClickWood": return 'n';
             case "oneStep": return '1';
             case "fallWood": return 'O';

@@ -249,8 +249,7 @@ static class Scenes
             arrow.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(controls, arrow.name));
         controls.linshiWhiteCube = Levels.Tile(null, ".", -3, 45);
         controls.linshiWhiteCube.SetActive(false);
-        controls.virtualPropKey = Build.Obj("changeDirection(Clone)", null, -3, 0, 45);
-        Build.Box(controls.virtualPropKey);
+        controls.virtualPropKey = (GameObject)Object.Instantiate(controls.propPrefab[0], new Vector3(-3, 0, 45), Quaternion.Euler(0, 90, 0));
         controls.m_virtualPropKey = new List<GameObject>();
         controls.m_linshiWhiteCube = new List<GameObject>();
     }

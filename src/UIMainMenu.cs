@@ -51,14 +51,17 @@ public class UIMainMenu : MonoBehaviour {
 
     public void btn_Rate()
     {
+        UseAndroidMethod.rate();
     }
 
     public void btn_Share()
     {
+        UseAndroidMethod.share();
     }
 
     public void btn_RemoveADS()
     {
+        UseAndroidMethod.buy((int)UIPlayGame.iap.removeAD);
     }
 
     public void btn_BuyTips(int id)
@@ -66,10 +69,13 @@ public class UIMainMenu : MonoBehaviour {
         switch(id)
         {
             case 1:
+                UseAndroidMethod.buy((int)UIPlayGame.iap.small);
                 break;
             case 2:
+                UseAndroidMethod.buy((int)UIPlayGame.iap.middle);
                 break;
             case 3:
+                UseAndroidMethod.buy((int)UIPlayGame.iap.big);
                 break;
         }
     }

@@ -679,6 +679,7 @@ public class UIPlayGame : MonoBehaviour
 
 	public void btn_RemoveADS()
 	{
+		UseAndroidMethod.buy ((int)iap.removeAD);
 	}
 	public void btn_BuyTips()
 	{

@@ -28,6 +28,26 @@ public class UseAndroidMethod : MonoBehaviour {
 	public static int OTHER=104;
 
 	public static void DisplayInterstitial(int status){
+		callActivity("DisplayInterstitial", status);
+	}
+	public static void rate () {
+		callActivity("rate");
+	}
+	public static void share () {
+		callActivity("share");
+	}
+	/// <summary>
+	/// Asks the store for a purchase; id is a UIPlayGame.iap value, answered by success.Success.
+	/// </summary>
+	public static void buy (int id) {
+		callActivity("buy", id);
+	}
+	static void callActivity (string method, params object[] args) {
+		if (Application.platform == RuntimePlatform.Android) {
+			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+			jo.Call(method, args);
+		}
 	}
 	public static void Exit() {
 		if (Application.platform == RuntimePlatform.Android) {
