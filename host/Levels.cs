@@ -56,7 +56,8 @@ static class Levels
     }
 
     /// <summary>Level 3: a split sends a second cube onto the red trigger, which makes the
-    /// transparent wood solid; two whirls turn the cube to the exit.</summary>
+    /// transparent wood solid (and across an exit that only the first cube can use); two whirls
+    /// turn the cube to the exit.</summary>
     static GameObject Level3()
     {
         levelInformation info = Level("level_3", 0, 0, Vector3.right, 90);
@@ -70,7 +71,8 @@ static class Levels
         Tile(Close(info), ".", 4, 0);
         Tile(info.transform, "O", 5, 0);
         info.m_triggerRed = new[] { Tile(info.transform, "R", 1, 1) };
-        Tile(info.transform, "O", 1, 2);
+        Tile(info.transform, "E", 1, 2);
+        Tile(info.transform, "O", 1, 3);
         Tile(info.transform, ".", 4, -1);
         Tile(Close(info), ".", 4, -2);
         Tile(info.transform, "O", 4, -3);
