@@ -147,6 +147,10 @@ static class Scenes
 
         GameObject options = OptionPanel("gameOptionPanel", ui);
         GameObject won = Build.Inactive(Build.Obj("successPanel", ui));
+        TweenScale popIn = Build.Tween<TweenScale>(won, 0.3f);
+        popIn.from = Vector3.zero;
+        popIn.enabled = true;
+        popIn.onFinished.Add(new EventDelegate(game, "SuccessEnd"));
         game.LevelLabel = Build.Label("LevelLabel", won.transform, "").gameObject;
         Build.Button(won.transform, game, "btn_NextLevel");
         Build.Button(won.transform, game, "btn_BackSelectLevel");

@@ -43,7 +43,9 @@ public class LevelSelectTests
     [Fact]
     public void J9_GameScreenLoadsTheLevelAndLaysOutItsPropButtons()
     {
-        Session s = Session.InGame(2, "tips=3 removeADS=1");
+        Session s = new Session("levelID=4 introduction=1 defaultLevelID=2 tips=3");
+        AndroidActivity.SetStorePaid(true);
+        s.Do("click btn_RemoveADS", "click btn_Play", "click btn_PlayGame", "wait 3");
         Assert.Equal("level_2(Clone)", UIPlayGame._getInstance.levelGameObject.name);
         Assert.Equal((-530f, "1"), (s.Get("noChangeDirection").transform.localPosition.x, s.Label("noChangeDirection/Label")));
         Assert.Equal((-367f, "2"), (s.Get("jump").transform.localPosition.x, s.Label("jump/Label")));

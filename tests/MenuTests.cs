@@ -25,7 +25,9 @@ public class MenuTests
     [Fact]
     public void J2_MenuShowsSavedStateHidesBoughtRemoveAdsAndAsksForInterstitial()
     {
-        Session s = new Session("levelID=2 music=1 removeADS=1");
+        Session s = new Session("levelID=2 music=1");
+        AndroidActivity.SetStorePaid(true);
+        s = new Session(file: s.Do("click btn_RemoveADS").PrefsFile);
         Assert.Equal("musicOff", s.Sprite("btn_Music"));
         Assert.Equal("soundOn", s.Sprite("btn_Sound"));
         Assert.Null(s.Get("btn_RemoveADS"));

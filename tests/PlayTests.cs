@@ -103,6 +103,7 @@ public class PlayTests
         Assert.Equal("LEVEL 1", s.Label("LevelLabel"));
         Assert.True(s.Logged("FinishLevel 1"));
         Assert.Equal((3, 1), (s.Pref("levelID"), s.Pref("1")));
+        Assert.Contains("DisplayInterstitial(104)", AndroidActivity.Calls);
         Assert.Contains(Driver.Components(Driver.Objects.First(o => o.name == "music(Clone)")).OfType<AudioSource>(), a => a.clip.name == "success" && a.isPlaying);
     }
 

@@ -163,7 +163,15 @@ namespace UnityEngine
                     continue;
                 }
                 if (c.routine.Current is AsyncOperation op && !op.isDone) continue;
-                if (!c.routine.MoveNext()) coroutines.Remove(c);
+                try
+                {
+                    if (!c.routine.MoveNext()) coroutines.Remove(c);
+                }
+                catch (Exception e)
+                {
+                    coroutines.Remove(c);
+                    Driver.Print(e.GetType().Name + ": " + e.Message + " (" + c.owner.GetType().Name + " coroutine)");
+                }
             }
         }
 
