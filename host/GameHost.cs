@@ -154,7 +154,10 @@ public class GameHost
             {
                 case UILabel label: parts.Add("label \"" + label.text + "\"" + (label.color.r < 1 ? " grey" : "")); break;
                 case UISprite sprite: parts.Add("sprite " + sprite.spriteName); break;
-                case UIButton button: parts.Add("button " + button.normalSprite + (button.defaultColor.b > button.defaultColor.r ? " blue" : "")); break;
+                case UIButton button:
+                    parts.Add("button " + button.normalSprite + (button.defaultColor.b > button.defaultColor.r ? " blue" : ""));
+                    if (go.name.StartsWith("introductionBtn")) parts.Add("at " + go.transform.localPosition);
+                    break;
                 case UISlider slider: parts.Add("bar " + slider.value.ToString("0.00", CultureInfo.InvariantCulture)); break;
                 case SpriteRenderer image: parts.Add("image " + image.sprite?.name); break;
                 case AudioSource audio: parts.Add("audio " + audio.clip?.name + (audio.isPlaying ? " playing" : " silent")); break;
