@@ -71,8 +71,6 @@ public abstract class UITweener : MonoBehaviour
     float factor;
     bool forward = true;
 
-    public float tweenFactor { get { return factor; } }
-
     protected abstract void Apply(float t);
 
     void Update()

@@ -52,7 +52,6 @@ namespace UnityEngine
         }
 
         public static string SceneName { get { return Engine.sceneName; } }
-        public static float Time { get { return (float)Engine.now; } }
 
         /// <summary>The running scene's objects, and those kept across loads, in the order they were made.</summary>
         public static IEnumerable<GameObject> Objects { get { return Engine.objects.Where(o => o.IsLive).ToList(); } }

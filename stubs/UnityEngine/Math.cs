@@ -33,7 +33,7 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
         public override bool Equals(object other) { return other is Vector3 v && this == v; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-        public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x + 0f == 0 ? 0 : x, y == 0 ? 0 : y, z == 0 ? 0 : z); }
+        public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x == 0 ? 0 : x, y == 0 ? 0 : y, z == 0 ? 0 : z); }
     }
 
     /// <summary>A rotation kept as Euler angles in degrees, applied in Unity's order: z, x, then y.</summary>
@@ -59,7 +59,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b) : this(r, g, b, 1) { }
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public override string ToString() { return string.Format("RGB({0:0.###}, {1:0.###}, {2:0.###})", r, g, b); }
     }
 
     public struct Rect
@@ -77,8 +76,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
     }
 
     public static class Mathf
