@@ -1,16 +1,21 @@
-// Builds the level prefabs (Resources "level_1".."level_3"), the preview images, the player cube,
-// the props and the direction picker, with the inspector values the game's scripts read. Tiles
-// stand at whole x,z (world) and are named "x_z"; the cube rolls one tile a step.
+// Builds the level prefabs (Resources "level_1".."level_3", and "level_4".."level_60" as
+// placeholders that repeat those three designs in turn), the preview images, the player cube, the
+// props and the direction picker, with the inspector values the game's scripts read. Tiles stand
+// at whole x,z (world) and are named "x_z"; the cube rolls one tile a step.
 using UnityEngine;
 
 static class Levels
 {
     public static void Register()
     {
-        for (int i = 1; i <= 60; i++) Driver.RegisterResource("images/" + i, Build.Texture("images/" + i));
-        Driver.RegisterResource("level_1", Driver.Prefab(Level1));
-        Driver.RegisterResource("level_2", Driver.Prefab(Level2));
-        Driver.RegisterResource("level_3", Driver.Prefab(Level3));
+        System.Func<GameObject>[] designs = { Level1, Level2, Level3 };
+        for (int i = 1; i <= 60; i++)
+        {
+            Driver.RegisterResource("images/" + i, Build.Texture("images/" + i));
+            GameObject level = Driver.Prefab(designs[(i - 1) % 3]);
+            level.name = "level_" + i;
+            Driver.RegisterResource(level.name, level);
+        }
     }
 
     /// <summary>Level 1: one turn to the right. The tutorial level.</summary>

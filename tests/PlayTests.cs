@@ -177,8 +177,10 @@ public class PlayTests
     [Fact]
     public void J18_NextLevelLoadsTheFollowingLevelAndBackGoesToSelect()
     {
-        Session s = Session.InGame(1).Do(Level1).Do("click btn_StartUP", "wait 4", "click btn_NextLevel", "wait 3");
-        Assert.Equal((2, "level_2(Clone)"), (s.Pref("defaultLevelID"), UIPlayGame._getInstance.levelGameObject.name));
+        Session s = Session.InGame(3).Do(Level3).Do("click btn_StartUP", "wait 6", "click btn_NextLevel", "wait 3");
+        Assert.Equal((4, "level_4(Clone)"), (s.Pref("defaultLevelID"), UIPlayGame._getInstance.levelGameObject.name));
+        Assert.NotNull(s.Get("0_0"));
+        Assert.False(s.Printed("Exception"));
         s.Do("click btn_gameOption2", "click pausePanel/btn_BackSelectLevel");
         Assert.Equal("SelectLevel", Driver.SceneName);
 
