@@ -8,20 +8,18 @@ static class Levels
 {
     public static void Register()
     {
-        System.Func<GameObject>[] designs = { Level1, Level2, Level3 };
+        System.Func<string, GameObject>[] designs = { Level1, Level2, Level3 };
         for (int i = 1; i <= 60; i++)
         {
             Driver.RegisterResource("images/" + i, Build.Texture("images/" + i));
-            GameObject level = Driver.Prefab(designs[(i - 1) % 3]);
-            level.name = "level_" + i;
-            Driver.RegisterResource(level.name, level);
+            Driver.RegisterResource("level_" + i, Driver.Prefab(() => designs[(i - 1) % 3]("level_" + i)));
         }
     }
 
     /// <summary>Level 1: one turn to the right. The tutorial level.</summary>
-    static GameObject Level1()
+    static GameObject Level1(string name)
     {
-        levelInformation info = Level("level_1", 0, 0, Vector3.forward, 0);
+        levelInformation info = Level(name, 0, 0, Vector3.forward, 0);
         info.ChangeDirectionPropCount = 1;
         Tile(info.transform, ".", 0, 0);
         Tile(info.transform, ".", 0, 1);
@@ -35,9 +33,9 @@ static class Levels
     }
 
     /// <summary>Level 2: a side-step off a one-step lane, then a jump over a hole.</summary>
-    static GameObject Level2()
+    static GameObject Level2(string name)
     {
-        levelInformation info = Level("level_2", 0, 0, Vector3.forward, 0);
+        levelInformation info = Level(name, 0, 0, Vector3.forward, 0);
         info.noChangeDirectionPropCount = 1;
         info.jumpPropCount = 2;
         Tile(info.transform, ".", 0, 0);
@@ -63,9 +61,9 @@ static class Levels
     /// <summary>Level 3: a split sends a second cube onto the red trigger, which makes the
     /// transparent wood solid (and across an exit that only the first cube can use); two whirls
     /// turn the cube to the exit.</summary>
-    static GameObject Level3()
+    static GameObject Level3(string name)
     {
-        levelInformation info = Level("level_3", 0, 0, Vector3.right, 90);
+        levelInformation info = Level(name, 0, 0, Vector3.right, 90);
         info.splitPropCount = 1;
         info.clockWiseWhirlPropCount = 1;
         info.antiClockWiseWhirlPropCount = 1;
