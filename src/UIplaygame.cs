@@ -465,6 +465,7 @@ public class UIPlayGame : MonoBehaviour
 		for (int i = 0; i < players.Count; i++) {
 			Destroy (players [i]);
 		}
+		players.Clear ();
 
 		for (int i = 0; i < m_oneStep.Count; i++) {
 			m_oneStep[i].GetComponent<MeshRenderer>().enabled=true;

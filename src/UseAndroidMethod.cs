@@ -44,33 +44,33 @@ public class UseAndroidMethod : MonoBehaviour {
 	}
 	static void callActivity (string method, params object[] args) {
 		if (Application.platform == RuntimePlatform.Android) {
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-			jo.Call(method, args);
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+				jo.Call(method, args);
 		}
 	}
 	public static void Exit() {
 		if (Application.platform == RuntimePlatform.Android) {
 			// The current activity has to define showExit, showInterstitial and showVideoAD, or
 			// Call throws at runtime.
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");                                      
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");    
-			jo.Call("showExit");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+				jo.Call("showExit");
 		}
 	}
 
 	public static void showInterisitial () {
 		if (Application.platform == RuntimePlatform.Android) {
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");                                      
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");    
-			jo.Call("showInterstitial");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+				jo.Call("showInterstitial");
 		}
 	}
 	public static void showVideoAD () {
 		if (Application.platform == RuntimePlatform.Android) {
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");                                      
-			AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");    
-			jo.Call("showVideoAD");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+				jo.Call("showVideoAD");
 		}
 	}
 }

@@ -55,8 +55,8 @@ public class gameControl : MonoBehaviour {
 			tomingWood[i].GetComponent<tomingControl>().Recovery();
 		}
 		for(int i = 0; i < players.Count; i++) {
-			// The players list itself is not cleared here, so the destroyed entries remain in it.
 			Destroy(players[i]);
 		}
+		players.Clear();
 	}
 }

@@ -7,8 +7,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
+        /// <summary>Unity releases the Java reference here; the stand-in holds none.</summary>
+        public void Dispose()
+        {
+        }
+
         public void Call(string methodName, params object[] args)
         {
             AndroidActivity.Call(methodName, args);
