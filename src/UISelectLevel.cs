@@ -19,8 +19,7 @@ public class UISelectLevel : MonoBehaviour {
 		// The preview image is loaded by level number, e.g. defaultLevelID 7 loads "images/7"; a
 		// missing resource leaves tex null.
 		Texture2D tex=(Texture2D)Resources.Load("images/"+PlayerPrefs.GetInt("defaultLevelID").ToString());
-		Sprite aa = Sprite.Create(tex, ss.sprite.textureRect, new Vector2(0.5f,0.5f));
-		ss.sprite = aa;
+		ss.sprite = Sprite.Create(tex, ss.sprite.textureRect, new Vector2(0.5f,0.5f));
 
 		// Scrolls so the selected level is in view, 74 units per row: level 5 moves by 4*74 = 296.
 		_UISelectLevel.scrollview.MoveRelative(new Vector3(0,(PlayerPrefs.GetInt("defaultLevelID")-1)*74,0));

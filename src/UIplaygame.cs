@@ -428,7 +428,7 @@ public class UIPlayGame : MonoBehaviour
 		btnPanel [1].GetComponent<TweenPosition> ().enabled = true;
 		btnPanel [1].GetComponent<TweenPosition> ().PlayForward ();
 
-		GameObject player = (GameObject)Instantiate (playerPrefab);
+		GameObject player = Instantiate (playerPrefab);
 		player.GetComponent<playerTranslate>()._forward=_forward;
 		player.transform.rotation=Quaternion.Euler(entranceRotation);
 		player.transform.position = entrancePosition;

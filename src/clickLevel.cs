@@ -14,8 +14,7 @@ public class clickLevel : MonoBehaviour {
 			PlayerPrefs.SetInt("defaultLevelID",levelID);
 			UISelectLevel._UISelectLevel.clickDefaultLevelID();
 			Texture2D tex=(Texture2D)Resources.Load("images/"+PlayerPrefs.GetInt("defaultLevelID").ToString());
-			Sprite aa = Sprite.Create(tex, UISelectLevel._UISelectLevel.ss.sprite.textureRect, new Vector2(0.5f,0.5f));
-			UISelectLevel._UISelectLevel.ss.sprite = aa;
+			UISelectLevel._UISelectLevel.ss.sprite = Sprite.Create(tex, UISelectLevel._UISelectLevel.ss.sprite.textureRect, new Vector2(0.5f,0.5f));
 		}
 	}
 	void checkColor() {

@@ -35,7 +35,7 @@ public class gameControl : MonoBehaviour {
 		gameUI.getInstance().btnChangeDirection.GetComponent<UIButton>().defaultColor = new Color(1,1,1);
 		gameUI.getInstance().btnChangeDirection.GetComponent<UIButton>().pressed = new Color(1,1,1);
 		//动态创建Cube
-		GameObject gameCube = Instantiate(playerPrefab) as GameObject;		
+		GameObject gameCube = Instantiate(playerPrefab);		
 		gameCube.transform.rotation = Quaternion.Euler(new Vector3(0,180,0));
 		// The fixed spawn pose faces 180 degrees on y.
 		gameCube.transform.position = new Vector3(-7.5f,0.5f,49.5f);

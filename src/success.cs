@@ -6,8 +6,7 @@ public class success : MonoBehaviour {
 	public GameObject playGameBtn;
 	public void Success(string id){
 		
-		int _id = int.Parse (id);
-		switch(_id){
+		switch(int.Parse (id)){
 		case (int)UIPlayGame.iap.removeAD:
 			Umeng.GA.Pay (0.99,Umeng.GA.PaySource.GooglePlay,1);
 			PlayerPrefs.SetInt("removeADS",1);
