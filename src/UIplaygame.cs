@@ -689,23 +689,23 @@ public class UIPlayGame : MonoBehaviour
 	public void Success(string id)
 	{
 		switch (int.Parse (id)) {
-		case 1:
+		case (int)iap.removeAD:
 			PlayerPrefs.SetInt("removeADS",1);
 			btnRemoveAD.SetActive(false);
 			break;
-		case 2:
+		case (int)iap.small:
 			Umeng.GA.Pay (0.99, Umeng.GA.PaySource.GooglePlay, 1);
 			PlayerPrefs.SetInt ("tips", PlayerPrefs.GetInt ("tips")+2);
 			UIplaygameData._getInstance.refreshLabel();
 			isClickTips=false;
 			break;
-		case 3:
+		case (int)iap.middle:
 			Umeng.GA.Pay (1.99, Umeng.GA.PaySource.GooglePlay, 1);
 			PlayerPrefs.SetInt ("tips", PlayerPrefs.GetInt ("tips")+5);
 			UIplaygameData._getInstance.refreshLabel();
 			isClickTips=false;
 			break;
-		case 4:
+		case (int)iap.big:
 			Umeng.GA.Pay (2.99, Umeng.GA.PaySource.GooglePlay, 1);
 			PlayerPrefs.SetInt ("tips", PlayerPrefs.GetInt ("tips")+9);
 			UIplaygameData._getInstance.refreshLabel();

@@ -8,8 +8,7 @@ public class loading : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // -1 is Unity's never-sleep value, keeping the screen on while playing.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // A zero levelID means no saved progress, so first-run defaults are written once and kept
         // on later launches.
         if (PlayerPrefs.GetInt("levelID") == 0) { 

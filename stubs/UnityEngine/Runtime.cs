@@ -1,5 +1,5 @@
 // Stand-in for Unity's runtime services that the scripts call: Application (scene loading,
-// platform, system language), PlayerPrefs (saved to a plain text file), Time, Screen, Input,
+// platform, system language), PlayerPrefs (saved to a plain text file), Time, Screen, SleepTimeout, Input,
 // Resources and GUI.Button.
 using System;
 using System.Collections.Generic;
@@ -116,6 +116,11 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout { get; set; }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
     }
 
     public static class Input
