@@ -13,7 +13,7 @@ public class UIMainMenu : MonoBehaviour {
         {
             btn_removeAD.SetActive(false);
         }
-        if (soundControl.getInstance().backgroundMusicTurnOff)
+        if (soundControl.getInstance().backgroundMusicOn)
         {
             Btns[0].GetComponent<UIButton>().normalSprite = "musicOn";
         }
@@ -103,11 +103,11 @@ public class UIMainMenu : MonoBehaviour {
 
     public void btn_Music()
     {
-        soundControl.getInstance().backgroundMusicTurnOff = !soundControl.getInstance().backgroundMusicTurnOff;
+        soundControl.getInstance().backgroundMusicOn = !soundControl.getInstance().backgroundMusicOn;
 
         // A true value here means the music plays: the button shows musicOn and playback starts,
         // matching Start.
-        if (soundControl.getInstance().backgroundMusicTurnOff)
+        if (soundControl.getInstance().backgroundMusicOn)
         {
             Btns[0].GetComponent<UIButton>().normalSprite = "musicOn";
             soundControl.getInstance().playBackground();

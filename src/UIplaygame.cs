@@ -81,7 +81,7 @@ public class UIPlayGame : MonoBehaviour
 		if (PlayerPrefs.GetInt ("removeADS") == 1) {
 			btnRemoveAD.SetActive (false);
 		}
-		if (soundControl.getInstance ().backgroundMusicTurnOff) {
+		if (soundControl.getInstance ().backgroundMusicOn) {
 			Btns [0].GetComponent<UIButton> ().normalSprite = "musicOn";
 		} else {
 			Btns [0].GetComponent<UIButton> ().normalSprite = "musicOff";
@@ -717,8 +717,8 @@ public class UIPlayGame : MonoBehaviour
 	public void btn_Music()
 	{
 
-		soundControl.getInstance ().backgroundMusicTurnOff = !soundControl.getInstance ().backgroundMusicTurnOff;
-		if (soundControl.getInstance ().backgroundMusicTurnOff) {
+		soundControl.getInstance ().backgroundMusicOn = !soundControl.getInstance ().backgroundMusicOn;
+		if (soundControl.getInstance ().backgroundMusicOn) {
 			Btns [0].GetComponent<UIButton> ().normalSprite = "musicOn";
 			soundControl.getInstance ().playBackground ();
 		} else {

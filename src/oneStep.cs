@@ -26,9 +26,9 @@ public class oneStep : MonoBehaviour
     public void onDisable()
     {
         isStop = false;
-        Invoke("ffff",0.6f);
+        Invoke("fall",0.6f);
     }
-    void ffff()
+    void fall()
     {
         if (isStop)
         {

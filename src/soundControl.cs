@@ -9,7 +9,7 @@ public class soundControl : MonoBehaviour {
 	AudioSource successSource;
 	AudioSource loseSource;
 
-	public bool backgroundMusicTurnOff = true;
+	public bool backgroundMusicOn = true;
 	public bool isSound = true;
 	public int buyType = 0;
 
@@ -23,9 +23,9 @@ public class soundControl : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 
 		if (PlayerPrefs.GetInt ("music") == 0) {
-			backgroundMusicTurnOff = true;
+			backgroundMusicOn = true;
 		}else{
-			backgroundMusicTurnOff = false;
+			backgroundMusicOn = false;
 		}
 
 		if (PlayerPrefs.GetInt ("sound") == 0) {
@@ -49,7 +49,7 @@ public class soundControl : MonoBehaviour {
 		loseSource.volume = 1;
 		loseSource.loop = false;
 
-		if(backgroundMusicTurnOff){
+		if(backgroundMusicOn){
 			menuBackgroundSource.Play ();
 		}
 	}
@@ -57,7 +57,7 @@ public class soundControl : MonoBehaviour {
 	//播放背景
 	public void playBackground()
 	{
-		backgroundMusicTurnOff = true;
+		backgroundMusicOn = true;
 		menuBackgroundSource.Play ();
 		PlayerPrefs.SetInt ("music", 0);
 	}
@@ -65,7 +65,7 @@ public class soundControl : MonoBehaviour {
 	//暂停背景
 	public void pauseBackground()
 	{
-		backgroundMusicTurnOff = false;
+		backgroundMusicOn = false;
 		menuBackgroundSource.Pause ();
 		PlayerPrefs.SetInt ("music", 1);
 		
