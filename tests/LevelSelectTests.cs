@@ -5,7 +5,7 @@ using Xunit;
 public class LevelSelectTests
 {
     [Fact]
-    public void J7_LevelSelectShowsLocksPreviewAndMovesTheHighlightOnlyToOpenLevels()
+    public void LevelSelectShowsLocksPreviewAndMovesTheHighlightOnlyToOpenLevels()
     {
         Session s = new Session("levelID=3 defaultLevelID=2 1=1").Do("click btn_Play");
         Assert.Equal("images/2", s.Get<SpriteRenderer>("preview").sprite.name);
@@ -26,7 +26,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J8_PlayLogsStartLevelAndTheBarFillsBeforeTheGameOpens()
+    public void PlayLogsStartLevelAndTheBarFillsBeforeTheGameOpens()
     {
         Session s = new Session().Do("click btn_Play", "click btn_PlayGame");
         Assert.True(s.Logged("StartLevel 1"));
@@ -41,7 +41,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void J9_GameScreenLoadsTheLevelAndLaysOutItsPropButtons()
+    public void GameScreenLoadsTheLevelAndLaysOutItsPropButtons()
     {
         Session s = new Session("levelID=4 introduction=1 defaultLevelID=2 tips=3");
         AndroidActivity.SetStorePaid(true);

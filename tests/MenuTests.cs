@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void J1_FirstLaunchWritesDefaultsAndMusicSurvivesSceneLoads()
+    public void FirstLaunchWritesDefaultsAndMusicSurvivesSceneLoads()
     {
         Session s = new Session();
         Assert.Equal("MainMenu", Driver.SceneName);
@@ -23,7 +23,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_MenuShowsSavedStateHidesBoughtRemoveAdsAndAsksForInterstitial()
+    public void MenuShowsSavedStateHidesBoughtRemoveAdsAndAsksForInterstitial()
     {
         Session s = new Session("levelID=2 music=1");
         AndroidActivity.SetStorePaid(true);
@@ -35,7 +35,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_MusicButtonPausesSavesAndIsReadBackOnNextLaunch()
+    public void MusicButtonPausesSavesAndIsReadBackOnNextLaunch()
     {
         Session s = new Session().Do("click btn_Music");
         AudioSource music = Driver.Objects.First(o => o.name == "music(Clone)").GetComponent<AudioSource>();
@@ -49,7 +49,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_SoundButtonIsSavedAndSilencesTheLoseSound()
+    public void SoundButtonIsSavedAndSilencesTheLoseSound()
     {
         Session s = Session.InGame(1).Do("click btn_gameOption0", "click btn_Sound");
         Assert.Equal(("soundOff", 1), (s.Sprite("btn_Sound"), s.Pref("sound")));
@@ -63,7 +63,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_OptionPanelHidesOnlyWhenTheClosingTweenEndsAndReopeningKeepsIt()
+    public void OptionPanelHidesOnlyWhenTheClosingTweenEndsAndReopeningKeepsIt()
     {
         Session s = new Session().Do("click btn_Option", "wait 1");
         Assert.Equal(new Vector3(1, 1, 1), s.Get("optionPanel").transform.localScale);
@@ -78,7 +78,7 @@ public class MenuTests
     [Theory]
     [InlineData("ja-JP", "title_J", "キューブを出口へ導こう")]
     [InlineData("fr-FR", "title_F", "Guide the cube to the exit")]
-    public void J6_TitleAndTextFollowTheSystemLanguage(string culture, string title, string text)
+    public void TitleAndTextFollowTheSystemLanguage(string culture, string title, string text)
     {
         CultureInfo was = CultureInfo.CurrentUICulture;
         CultureInfo.CurrentUICulture = new CultureInfo(culture);
@@ -94,14 +94,14 @@ public class MenuTests
     }
 
     [Fact]
-    public void J24_RateAndShareAskTheActivity()
+    public void RateAndShareAskTheActivity()
     {
         new Session().Do("click btn_Rate", "click btn_Share");
         Assert.Equal(new[] { "rate", "share" }, AndroidActivity.Calls.Skip(1));
     }
 
     [Fact]
-    public void J25_BackKeyAsksForTheExitDialog()
+    public void BackKeyAsksForTheExitDialog()
     {
         Session s = new Session().Do("key Escape");
         Assert.Contains("showExit", AndroidActivity.Calls);
@@ -109,7 +109,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J26_SceneryScrollsWrapsSpinsDriftsAndKeeps16By9()
+    public void SceneryScrollsWrapsSpinsDriftsAndKeeps16By9()
     {
         Session s = new Session();
         Material water = s.Get<MeshRenderer>("background").material;
@@ -124,7 +124,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J27_AnalyticsSampleButtonsLogTheirEvents()
+    public void AnalyticsSampleButtonsLogTheirEvents()
     {
         Session s = new Session(scene: "Example").Do("click StartLevel", "click FinishLevel");
         Assert.True(s.Logged("StartLevel your level name") && s.Logged("FinishLevel your level name"));

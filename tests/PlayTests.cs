@@ -12,7 +12,7 @@ public class PlayTests
     static GameObject Prop(string name) { return Driver.Objects.FirstOrDefault(o => o.name == name + "(Clone)"); }
 
     [Fact]
-    public void J10_PropButtonRisesWhenChosenAndLowersOnSecondTapOrAnother()
+    public void PropButtonRisesWhenChosenAndLowersOnSecondTapOrAnother()
     {
         Session s = Session.InGame(2).Do("click noChangeDirection", "wait 1");
         Assert.True(s.Selected("noChangeDirection"));
@@ -28,7 +28,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J11_ArrowIsPlacedThroughThePickerAndCancelledByAnotherTile()
+    public void ArrowIsPlacedThroughThePickerAndCancelledByAnotherTile()
     {
         Session s = Session.InGame(1).Do("click changeDirection", "tap 0 2");
         Assert.Null(s.Get("0_2"));
@@ -46,7 +46,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J11_NoClickWoodTakesNoProp()
+    public void NoClickWoodTakesNoProp()
     {
         Session s = Session.InGame(2).Do("click noChangeDirection", "tap 1 3");
         Assert.NotNull(s.Get("1_3"));
@@ -54,7 +54,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J12_WhirlIsPlacedAtOnceAndReleasesItsButtonAtZero()
+    public void WhirlIsPlacedAtOnceAndReleasesItsButtonAtZero()
     {
         Session s = Session.InGame(3).Do("click clockWiseWhirl", "tap 4 0");
         Assert.Equal(("clockWiseWhirl", "0"), (Prop("clockWiseWhirl").tag, s.Label("clockWiseWhirl/Label")));
@@ -63,7 +63,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J13_JumpPairLinksBothEndsAndCostsOneEachTap()
+    public void JumpPairLinksBothEndsAndCostsOneEachTap()
     {
         Session s = Session.InGame(2).Do("click jump", "tap 1 4");
         Assert.Equal("1", s.Label("jump/Label"));
@@ -77,7 +77,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J14_TappingAPlacedJumpRemovesThePairAndRefundsBoth()
+    public void TappingAPlacedJumpRemovesThePairAndRefundsBoth()
     {
         Session s = Session.InGame(2).Do("click jump", "tap 1 4", "tap 1 6", "tap 1 4");
         Assert.Null(Prop("jump"));
@@ -95,7 +95,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J15_SolvedLevelRunsToTheExitAndWins()
+    public void SolvedLevelRunsToTheExitAndWins()
     {
         Session s = Session.InGame(1, "levelID=2").Do(Level1).Do("click btn_StartUP", "wait 1");
         Assert.Equal((2f, Vector3.right), (s.Cubes.Single().transform.position.z, s.Cubes.Single()._forward));
@@ -140,7 +140,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J16_CubeFallsIntoAHoleAndTheRunFailsTwoSecondsLater()
+    public void CubeFallsIntoAHoleAndTheRunFailsTwoSecondsLater()
     {
         Session s = Session.InGame(1).Do("click btn_StartUP", "wait 1.5");
         Assert.Equal("CubeFall", Driver.AnimatorClip(s.Cubes.Single().GetComponentInChildren<Animator>()));
@@ -151,7 +151,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J17_StopRestoresTheBoardAndEveryFifthStopAsksForAnInterstitial()
+    public void StopRestoresTheBoardAndEveryFifthStopAsksForAnInterstitial()
     {
         Session s = Session.InGame(2).Do(Level2).Do("click btn_StartUP", "wait 1.2");
         GameObject lane = s.Get("0_1");
@@ -175,7 +175,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J18_NextLevelLoadsTheFollowingLevelAndBackGoesToSelect()
+    public void NextLevelLoadsTheFollowingLevelAndBackGoesToSelect()
     {
         Session s = Session.InGame(3).Do(Level3).Do("click btn_StartUP", "wait 6", "click btn_NextLevel", "wait 3");
         Assert.Equal((4, "level_4(Clone)"), (s.Pref("defaultLevelID"), UIPlayGame._getInstance.levelGameObject.name));
@@ -191,7 +191,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J19_HintShowsTheSolutionOnceAndAPropButtonEndsIt()
+    public void HintShowsTheSolutionOnceAndAPropButtonEndsIt()
     {
         Session s = Session.InGame(2).Do("click noChangeDirection", "tap 0 2", "tap 1 2", "click btn_light");
         Transform level = UIPlayGame._getInstance.levelGameObject.transform;
@@ -210,7 +210,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J19_WithoutHintsTheShopSlidesInAndCloses()
+    public void WithoutHintsTheShopSlidesInAndCloses()
     {
         Session s = Session.InGame(2, "tips=0").Do("click btn_light", "wait 1");
         Assert.Equal(0, s.Get("tipsShop").transform.localPosition.y);
@@ -228,7 +228,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J20_TutorialOpensOnceAndItsStepsEndInARun()
+    public void TutorialOpensOnceAndItsStepsEndInARun()
     {
         Session s = new Session().Do("click btn_Play", "click btn_PlayGame", "wait 3");
         Assert.NotNull(s.Get("tutorialPanel"));
@@ -249,7 +249,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J20_TutorialHintStepWithoutHintsOpensTheShop()
+    public void TutorialHintStepWithoutHintsOpensTheShop()
     {
         Session s = new Session("levelID=2 defaultLevelID=1 tips=0").Do("click btn_Play", "click btn_PlayGame", "wait 3");
         s.Do("click introductionBtn_1", "click introductionBtn_2", "click introductionBtn_3", "click introductionBtn_4", "click introductionBtn_5", "wait 1");
@@ -259,7 +259,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void J21_HintButtonBlinksFromTheFifthStart()
+    public void HintButtonBlinksFromTheFifthStart()
     {
         Session s = Session.InGame(1);
         for (int i = 0; i < 4; i++) s.Do("click btn_StartUP", "click btn_Stop");

@@ -6,7 +6,7 @@ using Xunit;
 public class StoreTests
 {
     [Fact]
-    public void J22_UnpaidStoreChangesNothing()
+    public void UnpaidStoreChangesNothing()
     {
         Session s = new Session().Do("click btn_RemoveADS", "click btn_BuyTips3");
         Assert.Equal(new[] { "buy(1)", "buy(4)" }, AndroidActivity.Calls.Skip(1));
@@ -15,7 +15,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J22_PaidRemoveAdsAndTipPackInTheMenu()
+    public void PaidRemoveAdsAndTipPackInTheMenu()
     {
         Session s = new Session();
         AndroidActivity.SetStorePaid(true);
@@ -28,7 +28,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J22_PaidRemoveAdsInTheGameHidesItsButton()
+    public void PaidRemoveAdsInTheGameHidesItsButton()
     {
         Session s = Session.InGame(1);
         AndroidActivity.SetStorePaid(true);
@@ -38,7 +38,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J23_VideoAdAddsOneHintAndRefreshesTheLabel()
+    public void VideoAdAddsOneHintAndRefreshesTheLabel()
     {
         Session s = Session.InGame(1).Do("click tweenOpenTips", "click btn_BuyTips");
         Assert.Contains("showVideoAD", AndroidActivity.Calls);
@@ -47,7 +47,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void J28_OlderControlsStartToggleTurnAndStop()
+    public void OlderControlsStartToggleTurnAndStop()
     {
         Session s = new Session(scene: "gameControl").Do("click btn_Start");
         playerTranslate cube = s.Cubes.Single();
