@@ -689,23 +689,23 @@ public class UIPlayGame : MonoBehaviour
 	public void Success(string id)
 	{
 		switch (int.Parse (id)) {
-		case (int)iap.removeAD:
+		case 1:
 			PlayerPrefs.SetInt("removeADS",1);
 			btnRemoveAD.SetActive(false);
 			break;
-		case (int)iap.small:
+		case 2:
 			Umeng.GA.Pay (0.99, Umeng.GA.PaySource.GooglePlay, 1);
 			PlayerPrefs.SetInt ("tips", PlayerPrefs.GetInt ("tips")+2);
 			UIplaygameData._getInstance.refreshLabel();
 			isClickTips=false;
 			break;
-		case (int)iap.middle:
+		case 3:
 			Umeng.GA.Pay (1.99, Umeng.GA.PaySource.GooglePlay, 1);
 			PlayerPrefs.SetInt ("tips", PlayerPrefs.GetInt ("tips")+5);
 			UIplaygameData._getInstance.refreshLabel();
 			isClickTips=false;
 			break;
-		case (int)iap.big:
+		case 4:
 			Umeng.GA.Pay (2.99, Umeng.GA.PaySource.GooglePlay, 1);
 			PlayerPrefs.SetInt ("tips", PlayerPrefs.GetInt ("tips")+9);
 			UIplaygameData._getInstance.refreshLabel();

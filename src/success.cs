@@ -6,7 +6,8 @@ public class success : MonoBehaviour {
 	public GameObject playGameBtn;
 	public void Success(string id){
 		
-		switch(int.Parse (id)){
+		int _id = int.Parse (id);
+		switch(_id){
 		case (int)UIPlayGame.iap.removeAD:
 			Umeng.GA.Pay (0.99,Umeng.GA.PaySource.GooglePlay,1);
 			PlayerPrefs.SetInt("removeADS",1);
